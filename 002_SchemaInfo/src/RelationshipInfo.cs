@@ -1,0 +1,52 @@
+namespace SchemaInfo
+{
+    using System.Collections.Generic;
+
+    public class  RelationshipInfo
+    {       
+        private string _id;
+        private TableInfo _referencedTable;
+        private List<RelatedColumnInfo> _relatedColumns;
+
+        public RelationshipInfo(string id, TableInfo referencedTable)
+        {
+            _id = id;
+            _referencedTable = referencedTable;
+            _relatedColumns = new List<RelatedColumnInfo>();
+        }
+
+        public string Id { get { return _id; } }
+        public TableInfo ReferencedTable { get { return _referencedTable; } }
+        public List<RelatedColumnInfo> RelatedColumns { get { return _relatedColumns; } }
+
+        public void AddRelatedColumn(ColumnInfo column, string relatedColumn)
+        {
+            RelatedColumnInfo currentColumn = new RelatedColumnInfo(column, relatedColumn);
+            _relatedColumns.Add(currentColumn);
+        }
+
+        /// <summary>
+        /// Verdadero cuando el primary key de la tabla referenciada no es parte completa de la relacion.
+        /// </summary>
+        public bool ManyRelatedObjects
+        {
+            get
+            {
+                bool isConditionSatisfied = true;
+                // Each referenced primary-key column must be matched by name against some related
+                // column; one miss makes the relationship many-valued.
+                foreach (ColumnInfo columnInfo in _referencedTable.PrimaryKey)
+                {   RelatedColumnInfo relatedColumnInfo = _relatedColumns.Find(delegate(RelatedColumnInfo obj) { return (obj.RelatedColumn == columnInfo.ColumnName); });
+                    if (relatedColumnInfo == null)
+                    {
+                        isConditionSatisfied = false;
+                        break;
+                    }
+                }
+                // A referenced table with no primary key leaves the flag true, so this returns
+                // false.
+                return !isConditionSatisfied;
+            }
+       }
+    }
+}

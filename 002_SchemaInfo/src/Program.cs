@@ -21,7 +21,7 @@ namespace SchemaInfo
                 }
                 foreach (RelationshipInfo relationship in table.Relationships)
                 {
-                    Console.WriteLine("  " + relationship.Id + ": " + string.Join(", ", relationship.RelatedColumns) + " -> "
+                    Console.WriteLine("  " + relationship.Id + ": " + string.Join(", ", relationship.RelatedColumns) + " of "
                         + relationship.ReferencedTable.TableName + (relationship.ManyRelatedObjects ? " (many)" : " (one)"));
                 }
             }

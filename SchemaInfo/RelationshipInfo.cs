@@ -26,7 +26,7 @@ namespace SchemaInfo
         }
 
         /// <summary>
-        /// Verdadero cuando el primary key de la tabla referenciada no es parte completa de la relacion.
+        /// True when the referenced table's primary key is not wholly part of the relationship.
         /// </summary>
         public bool ManyRelatedObjects
         {

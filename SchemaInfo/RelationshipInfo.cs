@@ -32,20 +32,20 @@ namespace SchemaInfo
         {
             get
             {
-                bool isConditionSatisfied = true;
+                bool coversPrimaryKey = true;
                 // Each referenced primary-key column must be matched by name against some related
                 // column; one miss makes the relationship many-valued.
                 foreach (ColumnInfo columnInfo in _referencedTable.PrimaryKey)
                 {   RelatedColumnInfo relatedColumnInfo = _relatedColumns.Find(delegate(RelatedColumnInfo obj) { return (obj.RelatedColumn == columnInfo.ColumnName); });
                     if (relatedColumnInfo == null)
                     {
-                        isConditionSatisfied = false;
+                        coversPrimaryKey = false;
                         break;
                     }
                 }
                 // A referenced table with no primary key leaves the flag true, so this returns
                 // false.
-                return !isConditionSatisfied;
+                return !coversPrimaryKey;
             }
        }
     }

@@ -21,8 +21,7 @@ namespace SchemaInfo
 
         public void AddRelatedColumn(ColumnInfo column, string relatedColumn)
         {
-            RelatedColumnInfo currentColumn = new RelatedColumnInfo(column, relatedColumn);
-            _relatedColumns.Add(currentColumn);
+            _relatedColumns.Add(new RelatedColumnInfo(column, relatedColumn));
         }
 
         /// <summary>
@@ -36,8 +35,8 @@ namespace SchemaInfo
                 // Each referenced primary-key column must be matched by name against some related
                 // column; one miss makes the relationship many-valued.
                 foreach (ColumnInfo columnInfo in _referencedTable.PrimaryKey)
-                {   RelatedColumnInfo relatedColumnInfo = _relatedColumns.Find(delegate(RelatedColumnInfo obj) { return (obj.RelatedColumn == columnInfo.ColumnName); });
-                    if (relatedColumnInfo == null)
+                {
+                    if (_relatedColumns.Find(delegate(RelatedColumnInfo obj) { return (obj.RelatedColumn == columnInfo.ColumnName); }) == null)
                     {
                         coversPrimaryKey = false;
                         break;

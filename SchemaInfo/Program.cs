@@ -14,17 +14,26 @@ namespace SchemaInfo
             connection.Open();
             foreach (TableInfo table in new SchemaInfoLoaderPostgreSql(connection, args.Length > 1 ? args[1] : null, args.Length > 2 ? args[2] : null).LoadSchemaInfo().Tables)
             {
-                Console.WriteLine(table.Schema + "." + table.TableName);
-                foreach (ColumnInfo column in table.Columns)
-                {
-                    Console.WriteLine("  " + column.ColumnName + (table.PrimaryKey.Contains(column) ? " (PK)" : ""));
-                }
-                foreach (RelationshipInfo relationship in table.Relationships)
-                {
-                    Console.WriteLine("  " + relationship.Id + ": " + string.Join(", ", relationship.RelatedColumns) + " of "
-                        + relationship.ReferencedTable.TableName + (relationship.ManyRelatedObjects ? " (many)" : " (one)"));
-                }
+                Console.Write(Describe(table));
             }
+        }
+
+        /// <summary>
+        /// A line for the table, then one for each column and relationship.
+        /// </summary>
+        internal static string Describe(TableInfo table)
+        {
+            string text = table.Schema + "." + table.TableName + "\n";
+            foreach (ColumnInfo column in table.Columns)
+            {
+                text += "  " + column.ColumnName + (table.PrimaryKey.Contains(column) ? " (PK)" : "") + "\n";
+            }
+            foreach (RelationshipInfo relationship in table.Relationships)
+            {
+                text += "  " + relationship.Id + ": " + string.Join(", ", relationship.RelatedColumns) + " of "
+                    + relationship.ReferencedTable.TableName + (relationship.ManyRelatedObjects ? " (many)" : " (one)") + "\n";
+            }
+            return text;
         }
     }
 }

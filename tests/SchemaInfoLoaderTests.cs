@@ -15,28 +15,14 @@ namespace SchemaInfo
             return new SchemaInfoLoaderPostgreSql(connection, catalogue, schema).LoadSchemaInfo();
         }
 
-        private static string Describe(TableInfo table)
-        {
-            string text = "";
-            foreach (ColumnInfo column in table.Columns)
-            {
-                text += column.ColumnName + (table.PrimaryKey.Contains(column) ? "* " : " ");
-            }
-            foreach (RelationshipInfo relationship in table.Relationships)
-            {
-                text += relationship.ReferencedTable.TableName + "(" + string.Join(", ", relationship.RelatedColumns) + ")" + relationship.ManyRelatedObjects + " ";
-            }
-            return text;
-        }
-
         [Fact]
         public void LoadsTablesColumnsKeysAndRelationships()
         {
             DatabaseInfo database = Load("postgres", "t");
             Assert.Equal(3, database.Tables.Count);
             Assert.Null(database.GetTable("postgres", "t", "v"));
-            Assert.Equal("c_id* no* c_code c(c_code -> code)True c(c_id -> id)False ", Describe(database.GetTable("postgres", "t", "o")));
-            Assert.Equal("no c_id o(c_id -> c_id, no -> no)False ", Describe(database.GetTable("postgres", "t", "l")));
+            Assert.Equal("t.o\n  c_id (PK)\n  no (PK)\n  c_code\n  o_c_code_fkey: c_code -> code of c (many)\n  o_c_id_fkey: c_id -> id of c (one)\n", Program.Describe(database.GetTable("postgres", "t", "o")));
+            Assert.Equal("t.l\n  no\n  c_id\n  l_c_id_no_fkey: c_id -> c_id, no -> no of o (one)\n", Program.Describe(database.GetTable("postgres", "t", "l")));
         }
 
         [Fact]

@@ -54,7 +54,7 @@ namespace SchemaInfo
                 TableInfo table = databaseInfo.GetTable(row[0], row[1], row[2]);
                 if (table != null)
                 {
-                    table.PrimaryKey.Add(table.Columns.Find(delegate(ColumnInfo obj) { return obj.ColumnName == row[3]; }));
+                    table.PrimaryKey.Add(table.GetColumn(row[3]));
                 }
             }
             foreach (string[] row in Read(_schemaQueries.Relationships))
@@ -69,7 +69,7 @@ namespace SchemaInfo
                         relationship = new RelationshipInfo(row[4], referencedTable);
                         table.Relationships.Add(relationship);
                     }
-                    relationship.AddRelatedColumn(table.Columns.Find(delegate(ColumnInfo obj) { return obj.ColumnName == row[3]; }), row[8]);
+                    relationship.AddRelatedColumn(table.GetColumn(row[3]), row[8]);
                 }
             }
             return databaseInfo;

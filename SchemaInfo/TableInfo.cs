@@ -27,5 +27,13 @@ namespace SchemaInfo
         public List<ColumnInfo> Columns { get { return _columns; } }
         public List<ColumnInfo> PrimaryKey { get { return _primaryKey; } }
         public List<RelationshipInfo> Relationships { get { return _relationships; } }
+
+        /// <summary>
+        /// The column of that name, or null.
+        /// </summary>
+        public ColumnInfo GetColumn(string columnName)
+        {
+            return _columns.Find(delegate(ColumnInfo obj) { return obj.ColumnName == columnName; });
+        }
     }
 }
